@@ -16,7 +16,7 @@ public class AnimManager : SingletonWithObj<AnimManager>
     /// <param name="isHiddenAndBackPlace"> 运动完之后隐藏并回到原来的位置吗 </param>
     /// <param name="currentPos"> 原本的位置 </param>
     /// <param name="hiddenObj"> 需要隐藏的物体 </param>
-    public void FromLeftToRight(GameObject obj, float targetX,float moveTime,bool isHiddenAndBackPlace,Vector3 currentPos,GameObject hiddenObj)
+    public void FromLeftToRight(GameObject obj, float targetX,float moveTime,bool isHiddenAndBackPlace,Vector3 currentPos,GameObject hiddenObj = null)
     {
         // The reset runs in OnComplete, so the object is hidden and moved back only after the
         // slide ends; currentPos should be the local position captured before the call.

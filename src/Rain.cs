@@ -21,6 +21,7 @@ public class Rain : MonoBehaviour
         waterRipples = Resources.Load("WaterRipple") as GameObject;
         rainWaterRipples = GameObject.Find("RainWaterRipples");
         rainWaterRipples.gameObject.SetActive(false);
+        InitWaterRipples();
     }
     private void FixedUpdate()
     {
