@@ -202,10 +202,10 @@ public class MainPanle : MonoBehaviour
                 if (map.GetChild(i).GetComponent<Content>().hasPanda)
                 {
                     temp += PandaDataRead.pandaDatas[map.GetChild(i).GetChild(0).GetComponent<ManyPanda>().Level - 1].Recommend;
-                    PlayerPrefs.SetInt("current", temp);
                 }
             }
         }
+        PlayerPrefs.SetInt("current", temp);
         //计算器当前收益
         //主界面打印信息
         CurrentGet.text = "当前总收益: " + PlayerPrefs.GetInt("current").ToString() + " /秒";
@@ -246,11 +246,11 @@ public class MainPanle : MonoBehaviour
         {
             target.text = tempGV.ToString();
         }
-        if (tempGV > 999 && tempGV < 9999)
+        if (tempGV > 999 && tempGV < 10000)
         {
             target.text = (tempGV / 1000).ToString() + "." + (tempGV % 1000 / 100).ToString() + "K";
         }
-        if (tempGV > 10 * 10000)
+        if (tempGV >= 10000)
         {
             target.text = (tempGV / 10000).ToString() + "." + (tempGV % 10000 / 1000).ToString() + "W";
         }

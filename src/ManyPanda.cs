@@ -273,7 +273,7 @@ public class ManyPanda : Panda, IDragHandler, IEndDragHandler {
     void EarnCombooPerFiveMinute() {
         int temp = Random.Range(1, 11);
         if (transform.parent.tag == "Exile") {
-            int temp1 = RandomReran(PandaDataRead.pandaDatas[Level].BombooMin, PandaDataRead.pandaDatas[Level].BombooMax);
+            int temp1 = RandomReran(PandaDataRead.pandaDatas[Level - 1].BombooMin, PandaDataRead.pandaDatas[Level - 1].BombooMax);
             transform.GetChild(0).gameObject.SetActive(true);
             transform.GetChild(0).GetComponent<Text>().text = "+" + temp1.ToString();
                 PandaPos();
@@ -290,7 +290,7 @@ public class ManyPanda : Panda, IDragHandler, IEndDragHandler {
         }
         else {
             if (temp < 5) {
-                int temp2 = RandomReran(PandaDataRead.pandaDatas[Level].BombooMin, PandaDataRead.pandaDatas[Level].BombooMax);
+                int temp2 = RandomReran(PandaDataRead.pandaDatas[Level - 1].BombooMin, PandaDataRead.pandaDatas[Level - 1].BombooMax);
                 transform.GetChild(0).gameObject.SetActive(true);
                 transform.GetChild(0).GetComponent<Text>().text = "+" + temp2.ToString();
                 PlayerPrefs.SetInt("GoodLuckCharm", PlayerPrefs.GetInt("GoodLuckCharm") + temp2);
