@@ -19,6 +19,9 @@ public static class Host
         Application.quitting += () => quit = true;
     }
 
+    /// <summary>True once the game has quit: the host ends.</summary>
+    public static bool Done => quit;
+
     public static void Main()
     {
         Launch();
