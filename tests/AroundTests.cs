@@ -137,7 +137,8 @@ public class AroundTests
         Assert.DoesNotContain("cannot", Run("click Setting"));
         Run("click ExitBtn");
         Assert.True(Host.Done);
-        Assert.Contains("NextAdd\t1", System.IO.File.ReadAllText(Application.persistentDataPath + "/PlayerPrefs.txt"));
+        Host.Launch();
+        Assert.Equal("1", Shown("Main/PandaGroup/2/CircleDemo(Clone)/Badge/Text"));
     }
 
     [Fact]
