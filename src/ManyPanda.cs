@@ -208,6 +208,8 @@ public class ManyPanda : Panda, IDragHandler, IEndDragHandler {
     }
 
     void ChangePanda() {
+        if (replacedGameObject.tag == "Exile")
+            replacedGameObject = replacedGameObject.transform.GetChild(0).gameObject;
         Transform transformTemp = transform.parent;
         transform.SetParent(replacedGameObject.transform.parent);
         replacedGameObject.transform.SetParent(transformTemp);

@@ -82,6 +82,22 @@ public class GridTests
         Assert.Equal((0, 1), (Pref("2"), Pref("Exile3")));
         Assert.Equal("1", Badge("Exile3"));
         Assert.Equal("当前总收益: 8 /秒", Shown("Main/CurrentGet"));
+        // an occupied slot turns its collider off within 0.3 s: a panda let go over the edge of a
+        // slot filled just now (120 wide), clear of the panda in it (80 wide, scaled up to 1.3),
+        // swaps with that panda
+        var slot = GameObject.Find("Exile3");
+        Host.Hold("Exile3", "1");
+        Host.Release();
+        while (!slot.GetComponent<BoxCollider2D>().enabled) Engine.Frame();
+        Host.Hold("1", "Exile3");
+        Host.Release();
+        var panda = GameObject.Find("PandaGroup").transform.Find("5").GetChild(0).gameObject;
+        Host.Hold("5", "Exile3");
+        Engine.Drag(panda, slot.transform.position + new Vector3(58 + 40 * panda.transform.localScale.x, 0, 0));
+        Host.Wait(0.05f);
+        Host.Release();
+        Assert.Equal((1, 2), (Pref("5"), Pref("Exile3")));
+        Run("drag Exile3 5");
         Run("drag 5 Setting");
         Assert.Equal(2, Pref("5"));
         Assert.Equal(Vector3.zero, GameObject.Find("PandaGroup").transform.Find("5").GetChild(0).localPosition);
