@@ -58,8 +58,8 @@ public class PandaDataRead : MonoBehaviour {
                             tempHV = tempHV + tempNum;
                         }
                     }
-                    if (timeStamp - PlayerPrefs.GetInt("Offline") >= 3600 && timeStamp - PlayerPrefs.GetInt("Offline") < 7200) {
-                        int tempNum = Random.Range(pandaDatas[PlayerPrefs.GetInt(exile.transform.GetChild(j).name) - 1].BombooMin, pandaDatas[PlayerPrefs.GetInt(exile.transform.GetChild(j).name) - 1].BombooMax + 1) * ((timeStamp - PlayerPrefs.GetInt("Offline")) / 300);
+                    if (timeStamp - PlayerPrefs.GetInt("Offline") >= 3600) {
+                        int tempNum = Random.Range(pandaDatas[PlayerPrefs.GetInt(exile.transform.GetChild(j).name) - 1].BombooMin, pandaDatas[PlayerPrefs.GetInt(exile.transform.GetChild(j).name) - 1].BombooMax + 1) * (System.Math.Min(timeStamp - PlayerPrefs.GetInt("Offline"), 7200) / 300);
                         int temp = Random.Range(1, 11);
                         if (temp < 5) {
                             tempHV = tempHV + tempNum;

@@ -73,6 +73,15 @@ public class AroundTests
         NewGame(("1", 2), ("Offline", Now - 3 * 3600));
         Assert.Equal("57600", Shown("UnLinePanle/GV"));
         Assert.InRange(Pref("GrowthValue"), 5000 + 57600, 5000 + 57600 + 8 * 3);
+
+        // the exile row's charms, drawn with a 4 in 10 chance, count two hours too
+        int seed = 0;
+        do
+        {
+            UnityEngine.Random.InitState(seed++);
+            NewGame(("Exile1", 3), ("Offline", Now - 3 * 3600));
+        } while (Shown("UnLinePanle/HV") == null && seed < 20);
+        Assert.InRange(int.Parse(Shown("UnLinePanle/HV")), 15 * 24, 30 * 24);
     }
 
     [Fact]
