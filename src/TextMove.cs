@@ -14,11 +14,12 @@ public class TextMove : MonoBehaviour
     private void TextMoved(Text text)
     {
         RectTransform rect = text.rectTransform;
+        originalPos = rect.localPosition;
         Color c = text.color;
         text.color = new Color(c.r, c.g, c.b, 0);
         Sequence sequence = DOTween.Sequence();
-        Tweener t1 = rect.DOLocalMoveY(rect.position.y + 70, 0.5f, false);
-        Tweener t2 = rect.DOLocalMoveY(rect.position.y + 140, 0.5f, false);
+        Tweener t1 = rect.DOLocalMoveY(rect.localPosition.y + 70, 0.5f, false);
+        Tweener t2 = rect.DOLocalMoveY(rect.localPosition.y + 140, 0.5f, false);
         Tweener c1 = text.DOColor(new Color(c.r, c.g, c.b, 1f), 0.5f);
         Tweener c2 = text.DOColor(new Color(c.r, c.g, c.b, 0f), 0.5f);
         // Join runs each colour tween alongside the move appended just before it, so the steps are
@@ -28,6 +29,6 @@ public class TextMove : MonoBehaviour
         sequence.AppendInterval(1f);
         sequence.Append(t2);
         sequence.Join(c2);
-        text.rectTransform.localPosition = originalPos;
+        sequence.OnComplete(() => text.rectTransform.localPosition = originalPos);
     }
 }
