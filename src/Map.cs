@@ -163,7 +163,7 @@ public class Map : MonoBehaviour
     public void AddPanda()
     {
         // map.Length is 12, so the loop walks only the grid cells and stops at the first empty
-        // cell the player can pay for.
+        // cell, placing a panda there if the player can pay for it.
         for (int i = 0; i < map.Length; i++)
         {
             Content ct = transform.GetChild(i).GetComponent<Content>();
@@ -190,6 +190,7 @@ public class Map : MonoBehaviour
                     TipsPanle.tipText = "成长值不够，请等待收益！";
                     transform.parent.GetComponent<MainPanle>().Tips();
                     AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.NOTENOUGH);
+                    break;
                 }
             }
             else
