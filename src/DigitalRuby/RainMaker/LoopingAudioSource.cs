@@ -50,10 +50,11 @@ namespace DigitalRuby.RainMaker
             if (AudioSource.isPlaying)
             {
                 // Lerp by deltaTime closes about deltaTime of the remaining gap per frame, so
-                // fades slow as they near the target.
+                // fades slow as they near the target and never quite reach 0: a fade-out stops the
+                // source once it is inaudible.
                 float v = Mathf.Lerp(AudioSource.volume, TargetVolume, Time.deltaTime);
                 AudioSource.volume = v;
-                if (v == 0.0f)
+                if (TargetVolume == 0.0f && v < 0.001f)
                 {
                     AudioSource.Stop();
                 }
