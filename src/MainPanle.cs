@@ -150,7 +150,7 @@ public class MainPanle : MonoBehaviour
             lastTimeHourReceive = PlayerPrefs.GetInt("lastTimeHourReceive");
 
             //同一天一样的小时
-            if ((lastTimeDayReceive == DateTime.Now.Day) && (lastTimeHourReceive == DateTime.Now.Hour))
+            if ((lastTimeDayReceive == (DateTime.Today - DateTime.MinValue).Days) && (lastTimeHourReceive == DateTime.Now.Hour))
             {
                 return;
             }
@@ -426,7 +426,7 @@ public class MainPanle : MonoBehaviour
                 break;
         }
         int tempLevel = PlayerPrefs.GetInt("level");
-        lastTimeDayReceive = DateTime.Now.Day;
+        lastTimeDayReceive = (DateTime.Today - DateTime.MinValue).Days;
         lastTimeHourReceive = DateTime.Now.Hour;
         PlayerPrefs.SetInt("lastTimeDayReceive", lastTimeDayReceive);
         PlayerPrefs.SetInt("lastTimeHourReceive", lastTimeHourReceive);
