@@ -54,14 +54,17 @@ public class GridTests
         }
         Assert.Matches(@"^\+[1-9][0-9]*$", earned);
         Assert.Equal(0, int.Parse(earned) % 8);
-        // the text rises from its spot above the panda and goes back there once hidden
-        var earn = GameObject.Find("PandaGroup").transform.Find("1").GetChild(0).Find("Earn");
-        Assert.InRange(earn.localPosition.y, 60.1f, 200);
-        while (earn.gameObject.activeSelf) Host.Wait(0.1f);
-        Host.Wait(0.1f);
-        Assert.Equal(60, earn.localPosition.y);
         Run("wait 10");
         Assert.InRange(Pref("GrowthValue") - before, 8 * 10, 8 * 22);
+        // the next text rises 70 from its spot above the panda, and is back there once hidden
+        var earn = GameObject.Find("PandaGroup").transform.Find("1").GetChild(0).Find("Earn").gameObject;
+        while (earn.activeSelf) Engine.Frame();
+        while (!earn.activeSelf) Engine.Frame();
+        Host.Wait(1);
+        Assert.Equal(60 + 70, earn.transform.localPosition.y);
+        while (earn.activeSelf) Engine.Frame();
+        Host.Wait(0.1f);
+        Assert.Equal(60, earn.transform.localPosition.y);
     }
 
     [Fact]
