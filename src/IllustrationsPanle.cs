@@ -29,7 +29,7 @@ public class IllustrationsPanle : MonoBehaviour {
 
 
     void CloseFun() {
-        AudioPlayContent.Instant.PlayAudio(0);
+        AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.BUTTON);
         SingletonWithObj<AnimManager>.Instance().FromSmallToBig( Illustr,0.0f ,0.3f, false);
         GetComponent<GridLayoutGroup>().enabled = false;
         mainPanle.GetComponent<MainPanle>().SendMessage("CloseIllustrationsCallback");

@@ -34,7 +34,7 @@ public class LevelUpPanle : MonoBehaviour
     }
     void CloseUI()
     {
-        AudioPlayContent.Instant.PlayAudio(0);
+        AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.BUTTON);
         SingletonWithObj<AnimManager>.Instance().FromLeftToRight(transform.Find("LevelUp").gameObject,1000f,0.3f,true,new Vector3(-1000f,0,0), gameObject);
     }
     void Share()

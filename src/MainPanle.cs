@@ -282,7 +282,7 @@ public class MainPanle : MonoBehaviour
     /// </summary>
     private void AddPanda()
     {
-        AudioPlayContent.Instant.PlayAudio(0);
+        AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.BUTTON);
         map.GetComponent<Map>().AddPanda();
     }
 
@@ -292,8 +292,8 @@ public class MainPanle : MonoBehaviour
     /// </summary>
     private void ShowIllustrations()
     {
-        AudioPlayContent.Instant.PlayAudio(0);
-        AudioPlayContent.Instant.PlayAudio(1);
+        AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.BUTTON);
+        AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.OPENILLUSTRATION);
         PandeCard.transform.DOLocalMove(new Vector3(115, 650, 0), 0.5f).OnComplete(() =>
         {
             SingletonWithObj<AnimManager>.Instance().FromSmallToBig(Illustrations, 1f, 0.3f, false);
@@ -495,7 +495,7 @@ public class MainPanle : MonoBehaviour
     public void OnSetting()
     {
         //播放设置点击的音效
-        AudioPlayContent.Instant.PlayAudio(0);
+        AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.BUTTON);
         SetUpPanel.gameObject.SetActive(true);
 
         Setting.enabled = false;

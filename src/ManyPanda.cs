@@ -110,7 +110,7 @@ public class ManyPanda : Panda, IDragHandler, IEndDragHandler {
         } 
     } 
     void PandaAndRecovery() {
-        AudioPlayContent.Instant.PlayAudio(5); 
+        AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.OCLOCK); 
         transform.parent.GetComponent<Content>().hasPanda = false; 
         PlayerPrefs.SetInt("GrowthValue", PlayerPrefs.GetInt("GrowthValue")+ PandaDataRead.pandaDatas[Level-1].RebackEnergy /2);
         Destroy( transform.gameObject );
@@ -186,11 +186,11 @@ public class ManyPanda : Panda, IDragHandler, IEndDragHandler {
                 {
                     PlayerPrefs.SetInt("level", Level);
                     GameObject.Find("Main").GetComponent<MainPanle>().LevelUp();
-                    AudioPlayContent.Instant.PlayAudio(3);
+                    AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.COMBINENEW);
                 }
                 else
                 {
-                    AudioPlayContent.Instant.PlayAudio(2);
+                    AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.COMBINE);
                 }
                 Destroy( replacedGameObject ) ;
                  _SyntheticEffects.gameObject.SetActive(true); 
@@ -203,7 +203,7 @@ public class ManyPanda : Panda, IDragHandler, IEndDragHandler {
             NullEvent();
             TipsPanle.tipText = "幸运符不足!";
             GameObject.Find("Main").GetComponent<MainPanle>().Tips();
-            AudioPlayContent.Instant.PlayAudio(4);
+            AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.NOTENOUGH);
         }
     }
 
@@ -269,7 +269,7 @@ public class ManyPanda : Panda, IDragHandler, IEndDragHandler {
             
             earnTextValue = 0;
             Invoke("HiddleText",2.0f);
-            AudioPlayContent.Instant.PlayAudioBG(6);
+            AudioPlayContent.Instant.PlayAudioBG((int)AudioPlayContent.AudioArray.ONLINE);
         }
     } 
     void EarnCombooPerFiveMinute() {
@@ -287,7 +287,7 @@ public class ManyPanda : Panda, IDragHandler, IEndDragHandler {
                 PlayerPrefs.SetInt("GoodLuckCharm", PlayerPrefs.GetInt("GoodLuckCharm") + temp1);
                 earnTextValue = 0;
                 Invoke("HiddleText", 2.0f);
-                AudioPlayContent.Instant.PlayAudioBG(6);
+                AudioPlayContent.Instant.PlayAudioBG((int)AudioPlayContent.AudioArray.ONLINE);
 
         }
         else {
@@ -298,7 +298,7 @@ public class ManyPanda : Panda, IDragHandler, IEndDragHandler {
                 PlayerPrefs.SetInt("GoodLuckCharm", PlayerPrefs.GetInt("GoodLuckCharm") + temp2);
                 earnTextValue = 0;
                 Invoke("HiddleText", 2.0f);
-                AudioPlayContent.Instant.PlayAudioBG(6);
+                AudioPlayContent.Instant.PlayAudioBG((int)AudioPlayContent.AudioArray.ONLINE);
             }
         }
     }

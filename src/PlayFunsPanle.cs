@@ -24,7 +24,7 @@ public class PlayFunsPanle : MonoBehaviour
     }
     public void ShowObtainValue(string value)
     {
-        AudioPlayContent.Instant.PlayAudio(5);
+        AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.OCLOCK);
         _Value_txt.gameObject.SetActive(true);
         _Bear_img.gameObject.SetActive(false);
         _Full_txt.gameObject.SetActive(false);
@@ -58,7 +58,7 @@ public class PlayFunsPanle : MonoBehaviour
     }
     void ShowObtainBear(string bearName)
     {
-        AudioPlayContent.Instant.PlayAudio(5);
+        AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.OCLOCK);
         _Bear_img.gameObject.SetActive(true);
         _Value_txt.gameObject.SetActive(false);
         _Full_txt.gameObject.SetActive(false);

@@ -65,13 +65,13 @@ public class SetUpPanel : MonoBehaviour
         _Effect.onClick.AddListener(() => EffectMar());
     }
     void ExampleBtnMar() {
-        AudioPlayContent.Instant.PlayAudio(0);        
+        AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.BUTTON);        
         _ExamplePanel.gameObject.SetActive(true);
         AnimManager.Instance().FromSmallToBig(_ExamplePanel.gameObject, 1, 0.3f, false);
     }
     bool isbool;
     void EffectMar() {
-        AudioPlayContent.Instant.PlayAudio(0);    
+        AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.BUTTON);    
         isbool = !isbool;
         if (isbool) {          
             _EffectOnBtn.gameObject.SetActive(false);
@@ -90,27 +90,27 @@ public class SetUpPanel : MonoBehaviour
         }
     }
     void AboutBtnMar() {
-        AudioPlayContent.Instant.PlayAudio(0);       
+        AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.BUTTON);       
         _AboutPanel.gameObject.SetActive(true);
         AnimManager.Instance().FromSmallToBig(_AboutPanel.gameObject, 1, 0.3f, false);        
         TipsPanle.tipText = "点击屏幕返回";
         _TipsPanel.SetActive(true);
     }
     void ExitBtnMar() {
-        AudioPlayContent.Instant.PlayAudio(0);
+        AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.BUTTON);
         Application.Quit();
     }
     void CloseexBtnMar() {
-        AudioPlayContent.Instant.PlayAudio(0);
+        AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.BUTTON);
         AnimManager.Instance().FromSmallToBig(_ExamplePanel.gameObject, 0, 0.3f, false);
     }
     void CloseabBtnMar() {
-        AudioPlayContent.Instant.PlayAudio(0);      
+        AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.BUTTON);      
         AnimManager.Instance().FromSmallToBig(_AboutPanel.gameObject, 0, 0.3f, false);
     }
 
     void ClosesetbtnMar() {
-        AudioPlayContent.Instant.PlayAudio(0);
+        AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.BUTTON);
         AnimManager.Instance().FromSmallToBig(gameObject, 0, 0.3f, false);
         Invoke("CloseseSetting", 0.2f);
         CloseOtherTips();

@@ -21,7 +21,7 @@ public class UnLinePanle : MonoBehaviour
         HV.text = hvStr;
     }
     void CloseUnLinePanle() {
-        AudioPlayContent.Instant.PlayAudio(0);
+        AudioPlayContent.Instant.PlayAudio((int)AudioPlayContent.AudioArray.BUTTON);
         gameObject.SetActive(false);
     }
     // Update is called once per frame
