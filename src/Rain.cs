@@ -10,7 +10,7 @@ public class Rain : MonoBehaviour
     //时间计算下雨
     private float rainTiming = 0;
     private float currentRainTime = 0;
-    private float ines;
+    private float rainThreshold;
 
     //预制体物品
     GameObject waterRipples;//水波
@@ -29,10 +29,10 @@ public class Rain : MonoBehaviour
         // The threshold, 60 to 300 seconds, is drawn once each wait; once the timer passes it,
         // StartToRain runs every step until the cycle ends.
         if (rainTiming == 0)
-            ines = UnityEngine.Random.Range(60f, 300f);//在时间范围随机下雨
+            rainThreshold = UnityEngine.Random.Range(60f, 300f);//在时间范围随机下雨
 
         rainTiming += Time.deltaTime;
-        if (rainTiming >= ines)
+        if (rainTiming >= rainThreshold)
         {
             StartToRain(30);
         }
