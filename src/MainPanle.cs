@@ -70,7 +70,7 @@ public class MainPanle : MonoBehaviour
         jsonStr = Resources.Load("Data").ToString();
         jsonData = JsonMapper.ToObject(jsonStr);
 
-        PlayFunsPanle = GameObject.Find("PlayFunsPanle").gameObject;
+        PlayFunsPanle = GameObject.Find("PlayFunsPanle");
         PlayFunsPanle.SetActive(false);
 
         ReBack = GameObject.Find("ReBack");
@@ -425,7 +425,6 @@ public class MainPanle : MonoBehaviour
             case "Bear":
                 break;
         }
-        int tempLevel = PlayerPrefs.GetInt("level");
         lastTimeDayReceive = (DateTime.Today - DateTime.MinValue).Days;
         lastTimeHourReceive = DateTime.Now.Hour;
         PlayerPrefs.SetInt("lastTimeDayReceive", lastTimeDayReceive);
@@ -525,9 +524,7 @@ public class MainPanle : MonoBehaviour
 
     private int RandomReran(int min, int max)
     {
-        int value;
-        value = UnityEngine.Random.Range(min, max + 1);//确保随机数包含升级属性
-        return value;
+        return UnityEngine.Random.Range(min, max + 1);//确保随机数包含升级属性
     }
 
 }

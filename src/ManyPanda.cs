@@ -48,9 +48,8 @@ public class ManyPanda : Panda, IDragHandler, IEndDragHandler {
         DragRecycling(); 
     }
     void DragRecycling() {
-        int level = gameObject.GetComponent<ManyPanda>().Level; 
-        int reback = (int)MainPanle.jsonData[level - 1]["RebackEnergy"]/2;
-        string tip = "Lv "+ level+"_ "+"回收可获得"+ (int)MainPanle.jsonData[level - 1]["RebackEnergy"]/2;;
+        int reback = (int)MainPanle.jsonData[Level - 1]["RebackEnergy"]/2;
+        string tip = "Lv "+ Level+"_ "+"回收可获得"+ reback;
         mainPanle.SendMessage("HiddenAddBtn");
         mainPanle.SendMessage("ShowReBack", tip);
     }
