@@ -337,7 +337,7 @@ public class MainPanle : MonoBehaviour
 
     }
     //对象数组初始化
-    private void IntProbabilityValue()
+    private void InitObjectValue()
     {
         ObjectValue.Add(0, "GoodLuckCharm");
         ObjectValue.Add(1, "GrowthValue");
@@ -368,7 +368,7 @@ public class MainPanle : MonoBehaviour
     private void Start()
     {
         Init();
-        IntProbabilityValue();
+        InitObjectValue();
     }
 
     /// <summary>
