@@ -32,7 +32,7 @@ public class ManyPanda : Panda, IDragHandler, IEndDragHandler {
         rt = transform.GetComponent<RectTransform>();
         ReturnLevel(); 
         InvokeRepeating("EarningsPerSecond", 1.0f, 1.0f);  
-        InvokeRepeating("EarnCombooPerFiveMinute", 30, 30);
+        InvokeRepeating("EarnCombooPerThirtySecond", 30, 30);
     } 
     void OnTriggerStay2D(Collider2D col) {
         replacedGameObject = col.gameObject; 
@@ -271,7 +271,7 @@ public class ManyPanda : Panda, IDragHandler, IEndDragHandler {
             AudioPlayContent.Instant.PlayAudioBG((int)AudioPlayContent.AudioArray.ONLINE);
         }
     } 
-    void EarnCombooPerFiveMinute() {
+    void EarnCombooPerThirtySecond() {
         int temp = Random.Range(1, 11);
         if (transform.parent.tag == "Exile") {
             int temp1 = RandomReran(PandaDataRead.pandaDatas[Level - 1].BombooMin, PandaDataRead.pandaDatas[Level - 1].BombooMax);
